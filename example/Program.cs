@@ -75,7 +75,7 @@ public static class Program
         GiocatoreTemp player = Find<GiocatoreTemp>().FirstOrDefault();
         status += $" {gui.scoreText.text} world={(world.Alive.activeSelf ? "Alive" : "")}{(world.Dead.activeSelf ? "Dead" : "")}";
         status += player == null ? " player=gone" : $" player={At(player)} {(player.transform.GetChild(0).GetComponent<SpriteRenderer>().color == Color.white ? "white" : "cyan")}";
-        status += $" camera={Find<MainCamera>().First().transform.position.x:0.##} backgrounds={Show<Background>(b => "" + X(b))}";
+        status += $" camera={X(Find<MainCamera>().First())} backgrounds={Show<Background>(b => "" + X(b))}";
         status += $" tiles={Show<TileSpawn>(At)} enemies={Show<Enemy>(e => X(e) + e.gameObject.name)} portals={Show<Portals>(p => "" + X(p))} inPortal={Find<GameController>().First().isInPortal}";
         status += gui.ElementImages[0].enabled ? " symbols=" + string.Concat(gui.ElementImages.Select(image => image.sprite?.name.Last())) : " symbols=hidden";
         status += gui.ElementToggles[0].gameObject.activeSelf ? " toggles=" + string.Concat(gui.ElementToggles.Select(t => t.isOn ? 1 : 0)) : "";
