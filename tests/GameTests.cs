@@ -193,7 +193,7 @@ public class GameTests
     }
 
     [Fact]
-    public void DistanceDigitsTakeTheirSlotsAndTheUnitsAlwaysShow()
+    public void DistanceDigitsTakeTheirSlotsAndEveryDigitAlwaysShows()
     {
         Play(60, "hold Return 1");
         for (int frame = 0; frame < 50; frame++)
@@ -204,8 +204,8 @@ public class GameTests
                 RectTransform rect = digit.GetComponent<RectTransform>();
                 Assert.Equal(new Vector2(50 + 100 * (3 - digit.magnitude), -50), rect.anchoredPosition);
                 Assert.Equal(new Vector2(100, 100), rect.sizeDelta);
+                Assert.NotNull(digit.GetComponent<UnityEngine.UI.Image>().sprite);
             }
-            Assert.NotNull(Program.Find<showDistance>().First(d => d.magnitude == 0).GetComponent<UnityEngine.UI.Image>().sprite);
         }
     }
 

@@ -22,7 +22,7 @@ public class showDistance : MonoBehaviour {
 		GetComponent<RectTransform> ().anchoredPosition = new Vector2 (m_Size/2 + m_Size*(3-magnitude), -m_Size/2);
 		GetComponent<RectTransform> ().sizeDelta = new Vector2 (m_Size, m_Size);
 
-		switch (Random.Range(0,10000) % (int)Mathf.Pow (10, magnitude + 1)) {
+		switch (Random.Range(0,10000) / (int)Mathf.Pow (10, magnitude) % 10) {
 	case 0:
 		GetComponent<Image> ().sprite = Sprite0;
 		break;
