@@ -89,8 +89,8 @@ public class TileSpawn : MonoBehaviour
         newPosition = Random.Range(minPosition, maxPosition);
         positionCount = newPosition;
 
-        Transform vejsos = gameObject.transform.GetChild(0);
-        tile = Instantiate(newTile[newPosition], new Vector3(transform.position.x + vejsos.GetComponent<MeshRenderer>().bounds.extents.x * 20, newTile[newPosition].transform.position.y, 0), Quaternion.identity) as GameObject;
+        Transform tileMesh = gameObject.transform.GetChild(0);
+        tile = Instantiate(newTile[newPosition], new Vector3(transform.position.x + tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 20, newTile[newPosition].transform.position.y, 0), Quaternion.identity) as GameObject;
         tile.SendMessage("SetOldTile", gameObject);
 
         if (oldTile != null)
@@ -108,23 +108,23 @@ public class TileSpawn : MonoBehaviour
     {
         if (GameController.instance.enemyCount >= maxEnemy)
         {
-            Transform vejsos = gameObject.transform.GetChild(0);
-            portal = Instantiate(newPortal, new Vector3(tile.transform.position.x - Random.Range(vejsos.GetComponent<MeshRenderer>().bounds.extents.x * 10, vejsos.GetComponent<MeshRenderer>().bounds.extents.x * 5), tile.transform.position.y, 0), Quaternion.identity) as GameObject;
+            Transform tileMesh = gameObject.transform.GetChild(0);
+            portal = Instantiate(newPortal, new Vector3(tile.transform.position.x - Random.Range(tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 10, tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 5), tile.transform.position.y, 0), Quaternion.identity) as GameObject;
             GameController.instance.ResetEnemy();
         }
     }
 
     public void SpawnEnemyAlive()
     {
-        Transform vejsos = gameObject.transform.GetChild(0);
-        enemy = Instantiate(newEnemy[Random.Range(0, 2)], new Vector3(tile.transform.position.x + Random.Range(-vejsos.GetComponent<MeshRenderer>().bounds.extents.x * 5, vejsos.GetComponent<MeshRenderer>().bounds.extents.x * 10), tile.transform.position.y + 0.5f, 0), Quaternion.identity) as GameObject;
+        Transform tileMesh = gameObject.transform.GetChild(0);
+        enemy = Instantiate(newEnemy[Random.Range(0, 2)], new Vector3(tile.transform.position.x + Random.Range(-tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 5, tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 10), tile.transform.position.y + 0.5f, 0), Quaternion.identity) as GameObject;
         GameController.instance.AddEnemy();
     }
 
     public void SpawnEnemyDead()
     {
-        Transform vejsos = gameObject.transform.GetChild(0);
-        enemy = Instantiate(newEnemy[Random.Range(2, 4)], new Vector3(tile.transform.position.x + Random.Range(-vejsos.GetComponent<MeshRenderer>().bounds.extents.x * 5, vejsos.GetComponent<MeshRenderer>().bounds.extents.x * 10), tile.transform.position.y + 0.5f, 0), Quaternion.identity) as GameObject;
+        Transform tileMesh = gameObject.transform.GetChild(0);
+        enemy = Instantiate(newEnemy[Random.Range(2, 4)], new Vector3(tile.transform.position.x + Random.Range(-tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 5, tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 10), tile.transform.position.y + 0.5f, 0), Quaternion.identity) as GameObject;
         GameController.instance.AddEnemy();
     }
 }
