@@ -28,7 +28,7 @@ public class Background : MonoBehaviour
     {
         if (col.gameObject.tag.Equals("Player"))
         {
-            GameObject newback = Instantiate(gameObject, new Vector3(transform.position.x + GetComponent<RectTransform>().rect.width - 0.1f, transform.position.y, transform.position.z), Quaternion.identity) as GameObject;
+            GameObject newback = Instantiate(gameObject, new Vector3(transform.position.x + GetComponent<RectTransform>().rect.width - 0.1f, transform.position.y, transform.position.z), Quaternion.identity);
             if (father != null)
             {
                 Destroy(father);

@@ -90,7 +90,7 @@ public class TileSpawn : MonoBehaviour
         positionCount = newPosition;
 
         Transform tileMesh = gameObject.transform.GetChild(0);
-        tile = Instantiate(newTile[newPosition], new Vector3(transform.position.x + tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 20, newTile[newPosition].transform.position.y, 0), Quaternion.identity) as GameObject;
+        tile = Instantiate(newTile[newPosition], new Vector3(transform.position.x + tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 20, newTile[newPosition].transform.position.y, 0), Quaternion.identity);
         tile.SendMessage("SetOldTile", gameObject);
 
         if (oldTile != null)
@@ -109,7 +109,7 @@ public class TileSpawn : MonoBehaviour
         if (GameController.instance.enemyCount >= maxEnemy)
         {
             Transform tileMesh = gameObject.transform.GetChild(0);
-            portal = Instantiate(newPortal, new Vector3(tile.transform.position.x - Random.Range(tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 10, tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 5), tile.transform.position.y, 0), Quaternion.identity) as GameObject;
+            portal = Instantiate(newPortal, new Vector3(tile.transform.position.x - Random.Range(tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 10, tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 5), tile.transform.position.y, 0), Quaternion.identity);
             GameController.instance.ResetEnemy();
         }
     }
@@ -117,14 +117,14 @@ public class TileSpawn : MonoBehaviour
     public void SpawnEnemyAlive()
     {
         Transform tileMesh = gameObject.transform.GetChild(0);
-        enemy = Instantiate(newEnemy[Random.Range(0, 2)], new Vector3(tile.transform.position.x + Random.Range(-tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 5, tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 10), tile.transform.position.y + 0.5f, 0), Quaternion.identity) as GameObject;
+        enemy = Instantiate(newEnemy[Random.Range(0, 2)], new Vector3(tile.transform.position.x + Random.Range(-tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 5, tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 10), tile.transform.position.y + 0.5f, 0), Quaternion.identity);
         GameController.instance.AddEnemy();
     }
 
     public void SpawnEnemyDead()
     {
         Transform tileMesh = gameObject.transform.GetChild(0);
-        enemy = Instantiate(newEnemy[Random.Range(2, 4)], new Vector3(tile.transform.position.x + Random.Range(-tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 5, tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 10), tile.transform.position.y + 0.5f, 0), Quaternion.identity) as GameObject;
+        enemy = Instantiate(newEnemy[Random.Range(2, 4)], new Vector3(tile.transform.position.x + Random.Range(-tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 5, tileMesh.GetComponent<MeshRenderer>().bounds.extents.x * 10), tile.transform.position.y + 0.5f, 0), Quaternion.identity);
         GameController.instance.AddEnemy();
     }
 }
